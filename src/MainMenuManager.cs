@@ -39,16 +39,19 @@ public class MainMenuManager : MonoBehaviour
 
     /// <summary>
     /// Writes all three slider values to PlayerPrefs on every frame, so the latest value is always
-    /// saved.
+    /// saved, and sets their "changed" flags so that Start loads them the next time.
     /// </summary>
     void Update()
     {
         effectsLevel = effectsSlider.value;
         PlayerPrefs.SetFloat("effectsSliderValue", effectsLevel);
+        PlayerPrefs.SetInt("SFXVolumeChanged", 1);
         musicLevel = musicSlider.value;
         PlayerPrefs.SetFloat("musicSliderValue", musicLevel);
+        PlayerPrefs.SetInt("MusicVolumeChanged", 1);
         speechLevel = speechSlider.value;
         PlayerPrefs.SetFloat("speechSliderValue", speechLevel);
+        PlayerPrefs.SetInt("SpeechVolumeChanged", 1);
     }
 
     public void play()

@@ -170,6 +170,7 @@ public class Player : MonoBehaviour
             {
                 PlayerPrefs.SetInt("inRage", 1);
                 playerAnimator.SetTrigger("RageT");
+                PlaySoundOneShot("player_rage");
             }
         }
 
