@@ -54,7 +54,7 @@ namespace UnityEngine
             }
             catch (Exception e)
             {
-                Debug.Log(e.GetType().Name + ": " + e.Message);
+                Debug.LogException(e);
             }
             foreach (MonoBehaviour behaviour in Behaviours().Where(b => !b.started))
             {
@@ -124,7 +124,7 @@ namespace UnityEngine
             }
             catch (Exception e)
             {
-                Debug.Log(e.GetType().Name + ": " + e.Message);
+                Debug.LogException(e);
                 return false;
             }
             resumeAt = Time.time + (routine.Current is WaitForSeconds wait ? wait.seconds : 0f);
@@ -229,6 +229,9 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Console.WriteLine(message);
+
+        /// <summary>A script's exception is logged and the frame goes on, as in Unity.</summary>
+        internal static void LogException(Exception exception) => Log(exception.GetType().Name + ": " + exception.Message);
     }
 
     public static class Application

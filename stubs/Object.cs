@@ -151,7 +151,7 @@ namespace UnityEngine
             }
             catch (TargetInvocationException e)
             {
-                Debug.Log(e.InnerException.GetType().Name + ": " + e.InnerException.Message);
+                Debug.LogException(e.InnerException);
             }
         }
     }
