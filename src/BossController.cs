@@ -80,6 +80,9 @@ public class BossController : MonoBehaviour
             StartCoroutine(StartCountdown());
         }
 
+        // The player moves, so the destination follows them each frame.
+        bossAgent.SetDestination(playerController.transform.position);
+
         if (bossAgent.remainingDistance <= bossAgent.stoppingDistance)
         {
             bossAnimator.SetBool("inRange", true);

@@ -49,7 +49,7 @@ public class Enemy2 : MonoBehaviour
             }
         }
         rock.transform.localPosition = new Vector3(0.103f, -0.072f, -0.016f);
-        rock.transform.localRotation = new Quaternion(0f, 0f, 0f, 0f);
+        rock.transform.localRotation = Quaternion.identity;
 
         enemyHealth = 50;
         playerXp = PlayerPrefs.GetInt("playerXP");
@@ -230,7 +230,7 @@ public class Enemy2 : MonoBehaviour
             }
         }
         rock.transform.localPosition = new Vector3(0.103f, -0.072f, -0.016f);
-        rock.transform.localRotation = new Quaternion(0f, 0f, 0f, 0f);
+        rock.transform.localRotation = Quaternion.identity;
     }
 
     //Method for both hits and cooldown

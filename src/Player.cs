@@ -447,8 +447,10 @@ public class Player : MonoBehaviour
     public void Restart()
     {
         // The time scale survives a scene load, so it must be reset here or the reloaded scene
-        // would start frozen.
+        // would start frozen. Only MainScene resets the run, so health is restored here too, or a
+        // reloaded Boss Level would start with the player dead.
         Time.timeScale = 1f;
+        PlayerPrefs.SetInt("playerHealth", maxPlayerHealth);
         SceneManager.LoadScene(SceneManager.GetActiveScene().name);
     }
 

@@ -290,6 +290,9 @@ public class GameTests : IDisposable
         Assert.Contains("Game Over = -", again);
         Assert.Contains("Health Text = 100", again);
         Assert.Equal(1f, Time.timeScale);
+        string[] boss = Play("press B", Repeat(10, "state ThirdPersonController Reaction"), "wait 5", "click Restart");
+        Assert.Contains("Health Text = 100", boss);
+        Assert.DoesNotContain("Game Over = shown", Play("wait 5"));
         Assert.Contains("scene = StartScene", Play("press Escape", "click \"Main Menu\""));
         Assert.Equal(1f, Time.timeScale);
     }
@@ -324,6 +327,7 @@ public class GameTests : IDisposable
         Assert.Contains("Boss Health = 200", start);
         Assert.Contains("Boss Health Bar = width 200", start);
         Assert.Contains("sound Boss: boss_speech", Play("wait 2"));
+        Assert.Contains("Boss distance = 52.8", Play("move ThirdPersonController 445 0 100"));
         string[] walk = Play("state Boss Walk");
         Assert.Contains("sound Boss: enemy_walking", walk);
         Assert.Contains("Boss audio = - | enemy_walking | -", walk);
