@@ -11,7 +11,7 @@ public class Enemy : MonoBehaviour
 {
     private NavMeshAgent agent;
     private Animator agentAnimator;
-    private bool distance;
+    private bool inRange;
     private Animator playerAnimator;
     private int enemyHealth;
     private int playerXp;
@@ -47,8 +47,8 @@ public class Enemy : MonoBehaviour
     {
         // A strict less-than check, so an agent that stops exactly at the stopping distance does
         // not count as in range.
-        distance = agent.remainingDistance < agent.stoppingDistance ;
-        if (distance)
+        inRange = agent.remainingDistance < agent.stoppingDistance ;
+        if (inRange)
         {
             if (agentAnimator.GetCurrentAnimatorStateInfo(0).IsName("Grounded") && enemyHealth > 0)
             {
@@ -124,8 +124,8 @@ public class Enemy : MonoBehaviour
     {
         if (firstAttack)
         {
-            bool completeAttackAnimation = playerAnimator.GetCurrentAnimatorStateInfo(0).IsName("Attack 1");
-            bool completeAttackHeavyAnimation = playerAnimator.GetCurrentAnimatorStateInfo(0).IsName("Attack 2");
+            bool playerAttack1 = playerAnimator.GetCurrentAnimatorStateInfo(0).IsName("Attack 1");
+            bool playerAttack2 = playerAnimator.GetCurrentAnimatorStateInfo(0).IsName("Attack 2");
             bool dying = agentAnimator.GetCurrentAnimatorStateInfo(0).IsName("Dying"); 
         
             // compare tags of the collider - Axe for both light and heavy attacks
@@ -134,7 +134,7 @@ public class Enemy : MonoBehaviour
         
             if (other.gameObject.CompareTag("Axe"))
             {                
-                if (completeAttackAnimation || completeAttackHeavyAnimation)
+                if (playerAttack1 || playerAttack2)
                 {
                     // Clearing the flag at once makes one swing count only once, even if animation
                     // frames repeat.
@@ -153,7 +153,7 @@ public class Enemy : MonoBehaviour
                         }
                         
                         // if not heavy
-                        if (completeAttackAnimation)
+                        if (playerAttack1)
                         { 
                             // Light hit: 10 plus 10% per multiplier point. Example: multiplier 3
                             // gives 10 + 3 = 13, or 26 in rage.
@@ -173,7 +173,7 @@ public class Enemy : MonoBehaviour
                         }
                         
                         // if heavy attack
-                        if (completeAttackHeavyAnimation)
+                        if (playerAttack2)
                         {
                             // Heavy hit: 30 plus 10% per multiplier point. Example: multiplier 2
                             // gives 36, or 72 in rage.

@@ -11,7 +11,7 @@ public class Enemy2 : MonoBehaviour
     NavMeshAgent agent;
     Animator agentAnimator;
     bool attacking;
-    bool distance;
+    bool inRange;
     Animator playerAnimator;
 
     //for the throwable rock
@@ -68,9 +68,9 @@ public class Enemy2 : MonoBehaviour
     void Update()
     {
         // True only strictly between 0 and 5 units; a remaining distance of 0 counts as not close.
-        distance = agent.remainingDistance < 5 && agent.remainingDistance > 0;
+        inRange = agent.remainingDistance < 5 && agent.remainingDistance > 0;
 
-        if (distance && enemyHealth > 0)
+        if (inRange && enemyHealth > 0)
         {
             // Set every frame while close and alive; the trigger is cleared when the throw
             // countdown ends.
@@ -147,7 +147,7 @@ public class Enemy2 : MonoBehaviour
                         //Rage
 
                         int newRage = PlayerPrefs.GetInt("playerRage") + 10;
-                        int currRage = PlayerPrefs.GetInt("inRage");
+                        int isInRage = PlayerPrefs.GetInt("inRage");
 
                         int playerMultiplier = PlayerPrefs.GetInt("playerAttackMultiplier");
 
@@ -170,7 +170,7 @@ public class Enemy2 : MonoBehaviour
                             int damage = 10 + (int)(10 * playerMultiplier * 0.1);
 
                             // Rage doubles one hit, then both rage values reset to 0.
-                            if (currRage == 1)
+                            if (isInRage == 1)
                             {
                                 ReduceAndCheckDie(damage*2);
                                 PlayerPrefs.SetInt("inRage",0);
@@ -187,7 +187,7 @@ public class Enemy2 : MonoBehaviour
                             // rage.
                             int newDamage = 30 + (int)(30 * playerMultiplier * 0.1);
 
-                            if (currRage == 1)
+                            if (isInRage == 1)
                             {
                                 ReduceAndCheckDie(newDamage * 2);
                                 PlayerPrefs.SetInt("inRage", 0);
