@@ -45,10 +45,10 @@ public class GameMan : MonoBehaviour
         // The wave flags in PlayerPrefs stop a wave respawning when the trigger is entered again.
         if (kills == 0 && wave1 == 0)
         {
-            GameObject inst1 = Instantiate<GameObject>(enemy1Prefab, new Vector3(450.9f, 0, 133), gameObject.transform.rotation);
-            GameObject inst2 = Instantiate<GameObject>(enemy1Prefab, new Vector3(440, 0f, 135), gameObject.transform.rotation);
-            GameObject inst3 = Instantiate<GameObject>(enemy2Prefab, new Vector3(444f, 0f, 133), gameObject.transform.rotation);
-            GameObject inst4 = Instantiate<GameObject>(enemy2Prefab, new Vector3(444f, 0f, 130), gameObject.transform.rotation);
+            Instantiate<GameObject>(enemy1Prefab, new Vector3(450.9f, 0, 133), gameObject.transform.rotation);
+            Instantiate<GameObject>(enemy1Prefab, new Vector3(440, 0f, 135), gameObject.transform.rotation);
+            Instantiate<GameObject>(enemy2Prefab, new Vector3(444f, 0f, 133), gameObject.transform.rotation);
+            Instantiate<GameObject>(enemy2Prefab, new Vector3(444f, 0f, 130), gameObject.transform.rotation);
             PlayerPrefs.SetInt("wave1", 1);
             // Destroying the trigger ends the first two waves; the third leaves it so GameMan
             // keeps checking for the boss level.
@@ -56,10 +56,10 @@ public class GameMan : MonoBehaviour
         }
         if (kills == 4 && wave2 == 0)
         {
-            GameObject inst1 = Instantiate<GameObject>(enemy1Prefab, new Vector3(272f, 0f, 145f), gameObject.transform.rotation);
-            GameObject inst2 = Instantiate<GameObject>(enemy1Prefab, new Vector3(277f, 0f, 147f), gameObject.transform.rotation);
-            GameObject inst3 = Instantiate<GameObject>(enemy2Prefab, new Vector3(272f, 0f, 155f), gameObject.transform.rotation);
-            GameObject inst4 = Instantiate<GameObject>(enemy2Prefab, new Vector3(277f, 0f, 155f), gameObject.transform.rotation);
+            Instantiate<GameObject>(enemy1Prefab, new Vector3(272f, 0f, 145f), gameObject.transform.rotation);
+            Instantiate<GameObject>(enemy1Prefab, new Vector3(277f, 0f, 147f), gameObject.transform.rotation);
+            Instantiate<GameObject>(enemy2Prefab, new Vector3(272f, 0f, 155f), gameObject.transform.rotation);
+            Instantiate<GameObject>(enemy2Prefab, new Vector3(277f, 0f, 155f), gameObject.transform.rotation);
             PlayerPrefs.SetInt("wave2", 1);
             Destroy(gameObject);
         }
@@ -67,10 +67,10 @@ public class GameMan : MonoBehaviour
         // load.
         if (kills == 8 && wave3 == 0)
         {
-            GameObject inst1 = Instantiate<GameObject>(enemy1Prefab, new Vector3(60f, 0f, 330f), gameObject.transform.rotation);
-            GameObject inst2 = Instantiate<GameObject>(enemy1Prefab, new Vector3(65f, 0f, 310f), gameObject.transform.rotation);
-            GameObject inst3 = Instantiate<GameObject>(enemy2Prefab, new Vector3(70f, 0f, 340f), gameObject.transform.rotation);
-            GameObject inst4 = Instantiate<GameObject>(enemy2Prefab, new Vector3(55f, 0f, 340f), gameObject.transform.rotation);
+            Instantiate<GameObject>(enemy1Prefab, new Vector3(60f, 0f, 330f), gameObject.transform.rotation);
+            Instantiate<GameObject>(enemy1Prefab, new Vector3(65f, 0f, 310f), gameObject.transform.rotation);
+            Instantiate<GameObject>(enemy2Prefab, new Vector3(70f, 0f, 340f), gameObject.transform.rotation);
+            Instantiate<GameObject>(enemy2Prefab, new Vector3(55f, 0f, 340f), gameObject.transform.rotation);
             PlayerPrefs.SetInt("wave3", 1);
         }
     }
